@@ -1,0 +1,26 @@
+using GARTARO.C1.Plugins;
+using GARTARO.C1.Plugins.Common.Wcf;
+using GARTARO.ResharperAnnotations;
+
+namespace GARTARO.C1.PluginHostProcess
+{
+  public static class ValidationResultExtensions
+  {
+    [NotNull]
+    public static ValidationResultWcf ToWcf([NotNull] this PluginValidationResult argPluginValidationResult)
+    {
+      // The errors dictionary is passed through as is, so the model and the WCF object share the
+      // same instance.
+      var result = new ValidationResultWcf(argPluginValidationResult.Errors);
+      return result;
+    }
+
+    [NotNull]
+    public static PluginValidationResult ToModel([NotNull] this ValidationResultWcf argValidationResultWcf)
+    {
+      // The model keeps the WCF object's errors dictionary rather than a copy.
+      var result = new PluginValidationResult(argValidationResultWcf.Errors);
+      return result;
+    }
+  }
+}
