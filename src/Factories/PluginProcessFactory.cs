@@ -28,7 +28,7 @@ internal static class PluginProcessFactory
 		{
 			// With no free port in range the add-on is not started and null is returned.
 			PortScanner.Result result = s_portScanner.FindAvailablePort();
-			if (result.Status != PortScanner.Result.StatusEnum.Success)
+			if (result.Status != PortScanner.ScanStatus.Success)
 			{
 				s_logger.LogLine(Log.TraceLevel.Error, Log.TraceTag.Plugins, "Plugin could not be initialised.");
 				return null;
@@ -39,7 +39,7 @@ internal static class PluginProcessFactory
 			// Arguments are space-separated by position; only the log folder is quoted, so the
 			// other values must not contain spaces.
 			string arguments = $"{argPluginPath} {argPluginId} {argEntryPoint} {argMainProcessId} {Thread.CurrentThread.CurrentUICulture.Name} \"{argPluginsLogFolder}\" {result.Port}";
-			string hostExecutablePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PluginHost\\GARTARO.C1.PluginHostProcess.exe");
+			string hostExecutablePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PluginHost", "GARTARO.C1.PluginHostProcess.exe");
 			return new ExternalProcessWrapper(hostExecutablePath, arguments, ProcessPriorityClass.Normal, delegate(string text)
 			{
 				Log.LogLine(Log.TraceLevel.Error, Log.TraceTag.Plugins, $"Plugin wrapper: {argPluginPath} - {text}");

@@ -59,6 +59,7 @@ public class PluginManager : IPluginManager
             // Every given plugin is tracked, enabled or not, so disabled ones still show in
             // Plugins and can be uninstalled.
             m_plugins.Add(plugin);
+            plugin.StateChanged += OnPluginStateChanged;
             // Saved state is matched by relative path, not by plugin ID. With duplicate paths, the
             // first saved entry wins.
             var serializablePlugin = argSerializablePlugins.FirstOrDefault(p => p.RelativePath == plugin.RelativePath);
@@ -97,6 +98,8 @@ public class PluginManager : IPluginManager
     [NotNull]
     public event EventHandler<Plugin> PluginStateChanged = (a, c) => { };
 
+    private void OnPluginStateChanged(object argSender, EnabledState argState) => PluginStateChanged(this, (Plugin)argSender);
+
     /// <summary>
     /// This function installs a new plugin from a zip file
     /// </summary>
@@ -107,7 +110,7 @@ public class PluginManager : IPluginManager
     {
         // The body runs on the thread pool because extraction and file moves block. Calling from
         // the UI thread would otherwise freeze it.
-        return await Task.Run(() => {
+        return await Task.Run<IManagerInstallResult>(() => {
             // This extracts the zip once to read the ID, and Install extracts it again. Each
             // extraction gets its own temp folder.
             PluginMetaData tempMetaData = m_pluginInstaller.TryReadMetaData(argZipPath);
@@ -129,6 +132,7 @@ public class PluginManager : IPluginManager
                 // The list is updated only after the files have been moved, so a failed install
                 // leaves it unchanged.
                 m_plugins.Add(result.InstalledPlugin);
+                result.InstalledPlugin.StateChanged += OnPluginStateChanged;
 
                 return new InstallSuccess(result.InstalledPlugin);
             }

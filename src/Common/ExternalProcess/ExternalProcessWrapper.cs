@@ -1,0 +1,119 @@
+using System;
+using System.Diagnostics;
+using GARTARO.C1.Plugins.Common.ProcessManagement;
+using GARTARO.C1.Plugins.ProcessManagement;
+using GARTARO.ResharperAnnotations;
+
+namespace GARTARO.C1.Plugins.Common.ExternalProcess
+{
+    /// <summary>
+    /// Starts a plugin host process and follows the messages it writes on its standard output,
+    /// one per line, until its WCF host runs.
+    /// </summary>
+    public class ExternalProcessWrapper
+    {
+        [NotNull]
+        private readonly Process m_process;
+
+        [NotNull]
+        private readonly ProcessPriorityClass m_priority;
+
+        [NotNull]
+        private readonly Action<string> m_errorLog;
+
+        /// <summary>
+        /// Raised when the process ends.
+        /// </summary>
+        public event EventHandler Exited;
+
+        public ExternalProcessWrapper([NotNull] string argExePath, [NotNull] string argArguments, ProcessPriorityClass argPriority, [NotNull] Action<string> argErrorLog)
+        {
+            m_priority = argPriority;
+            m_errorLog = argErrorLog;
+            m_process = new Process
+            {
+                StartInfo = new ProcessStartInfo(argExePath, argArguments)
+                {
+                    UseShellExecute = false,
+                    RedirectStandardOutput = true,
+                    RedirectStandardError = true,
+                },
+                EnableRaisingEvents = true,
+            };
+            m_process.Exited += (s, e) => Exited?.Invoke(this, EventArgs.Empty);
+            m_process.ErrorDataReceived += (s, e) => {
+                if (e.Data != null)
+                {
+                    m_errorLog(e.Data);
+                }
+            };
+        }
+
+        /// <summary>
+        /// Starts the process and waits for its WCF host.
+        /// </summary>
+        /// <returns>True and the line the host writes after WcfHostStarted, or false and the text
+        /// of the failure.</returns>
+        public (bool, string) TryStart()
+        {
+            try
+            {
+                m_process.Start();
+                m_process.PriorityClass = m_priority;
+                m_process.BeginErrorReadLine();
+            }
+            catch (Exception ex)
+            {
+                m_errorLog(ex.Message);
+                return (false, PluginHostMessagesConverter.GetMessage(PluginHostMessages.Unknown));
+            }
+
+            string line;
+            while ((line = m_process.StandardOutput.ReadLine()) != null)
+            {
+                PluginHostMessages message = line.Trim().ToEnum();
+                switch (message)
+                {
+                    case PluginHostMessages.WcfHostStarted:
+                        return (true, m_process.StandardOutput.ReadLine() ?? "");
+                    case PluginHostMessages.MissingEntryPoint:
+                    case PluginHostMessages.PortOccupied:
+                    case PluginHostMessages.PluginCategoriesNotDefined:
+                    case PluginHostMessages.DiscoveryFailed:
+                        return Fail(message);
+                }
+            }
+
+            // The process ended before its WCF host ran.
+            return Fail(PluginHostMessages.Unknown);
+        }
+
+        private (bool, string) Fail(PluginHostMessages argMessage)
+        {
+            string text = PluginHostMessagesConverter.GetMessage(argMessage);
+            m_errorLog($"{argMessage}: {text}");
+            return (false, text);
+        }
+
+        /// <summary>
+        /// Ends the process and waits for it.
+        /// </summary>
+        /// <returns>True when the process is gone.</returns>
+        public bool Stop()
+        {
+            try
+            {
+                if (!m_process.HasExited)
+                {
+                    m_process.Kill();
+                }
+                return m_process.WaitForExit(10000);
+            }
+            catch (InvalidOperationException)
+            {
+                // The process was never started.
+                return true;
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace GARTARO.C1.Plugins.Common.Wcf.FileHandling
+{
+    public enum ProcessingSettingsVisibilityWcf
+    {
+        ShowAll,
+        None,
+    }
+}

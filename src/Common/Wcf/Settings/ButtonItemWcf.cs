@@ -1,0 +1,12 @@
+using System.Runtime.Serialization;
+
+namespace GARTARO.C1.Plugins.Common.Wcf.Settings
+{
+    [DataContract]
+    public class ButtonItemWcf : ItemWcf
+    {
+        public ButtonItemWcf(ItemDescriptionWcf argDescription) : base(argDescription)
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace GARTARO.C1.Plugins
+{
+    public enum EnabledState
+    {
+        Disabled,
+        Processing,
+        Enabled,
+    }
+}

@@ -1,0 +1,8 @@
+namespace GARTARO.C1.Plugins
+{
+    public enum ProcessingSettingsVisibility
+    {
+        ShowAll,
+        None,
+    }
+}
