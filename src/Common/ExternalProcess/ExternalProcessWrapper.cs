@@ -75,7 +75,10 @@ namespace GARTARO.C1.Plugins.Common.ExternalProcess
                 switch (message)
                 {
                     case PluginHostMessages.WcfHostStarted:
-                        return (true, m_process.StandardOutput.ReadLine() ?? "");
+                        string capabilities = m_process.StandardOutput.ReadLine() ?? "";
+                        // Later output is read and dropped, so a full pipe never blocks the host.
+                        _ = m_process.StandardOutput.ReadToEndAsync();
+                        return (true, capabilities);
                     case PluginHostMessages.MissingEntryPoint:
                     case PluginHostMessages.PortOccupied:
                     case PluginHostMessages.PluginCategoriesNotDefined:
