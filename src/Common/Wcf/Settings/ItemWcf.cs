@@ -3,17 +3,9 @@ using System.Runtime.Serialization;
 namespace GARTARO.C1.Plugins.Common.Wcf.Settings
 {
     /// <summary>
-    /// Base of the setting items.
+    /// Base of the setting items; it takes its known types from ElementWcf.
     /// </summary>
     [DataContract]
-    [KnownType(typeof(BooleanItemWcf))]
-    [KnownType(typeof(TextItemWcf))]
-    [KnownType(typeof(LabelItemWcf))]
-    [KnownType(typeof(PasswordItemWcf))]
-    [KnownType(typeof(ButtonItemWcf))]
-    [KnownType(typeof(FileItemWcf))]
-    [KnownType(typeof(ListItemWcf))]
-    [KnownType(typeof(MultipleListItemWcf))]
     public abstract class ItemWcf : ElementWcf
     {
         protected ItemWcf(ItemDescriptionWcf argDescription) : base(argDescription)
