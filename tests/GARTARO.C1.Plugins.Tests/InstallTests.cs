@@ -43,10 +43,11 @@ public class InstallTests : IPluginFactory
     [Theory]
     [InlineData("not a zip", InstallerErrorType.InvalidPluginInstaller)]
     [InlineData("no manifest", InstallerErrorType.InvalidPluginInstaller)]
+    [InlineData("bad id", InstallerErrorType.InvalidPluginInstaller)]
     [InlineData("target exists", InstallerErrorType.TargetDirectoryNonEmpty)]
     public async Task InstallAsyncReportsItsErrors(string argCase, InstallerErrorType argError)
     {
-        string zip = Zip("com.example.copy", withManifest: argCase != "no manifest");
+        string zip = Zip(argCase == "bad id" ? "not an id" : "com.example.copy", withManifest: argCase != "no manifest");
         if (argCase == "not a zip")
         {
             File.WriteAllText(zip, "plain text");
