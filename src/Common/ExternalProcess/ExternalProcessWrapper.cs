@@ -59,13 +59,20 @@ namespace GARTARO.C1.Plugins.Common.ExternalProcess
             try
             {
                 m_process.Start();
-                m_process.PriorityClass = m_priority;
-                m_process.BeginErrorReadLine();
             }
             catch (Exception ex)
             {
                 m_errorLog(ex.Message);
                 return (false, PluginHostMessagesConverter.GetMessage(PluginHostMessages.Unknown));
+            }
+            m_process.BeginErrorReadLine();
+            try
+            {
+                m_process.PriorityClass = m_priority;
+            }
+            catch (InvalidOperationException)
+            {
+                // The process has already exited; its messages below tell why.
             }
 
             string line;
