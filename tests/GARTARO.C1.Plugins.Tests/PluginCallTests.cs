@@ -1,5 +1,6 @@
 using System.Net;
 using GARTARO.C1.Framework;
+using GARTARO.C1.PluginHostProcess;
 using GARTARO.C1.Plugins.Agent;
 using GARTARO.C1.Plugins.Common;
 using GARTARO.C1.Plugins.Common.Wcf;
@@ -77,6 +78,47 @@ public class PluginCallTests : IAsyncLifetime
         Assert.Equal(new[] { (0, 1), (1, 1) }, activities[1].Progress);
         Assert.True(results[2].IsCancelled);
         Assert.Equal(new[] { "a.txt", "b.txt", "unwatched.txt" }, Directory.GetFiles(target).Select(Path.GetFileName).Order());
+    }
+
+    [Fact]
+    public async Task ActionSettingsClientReadsStoresAndValidatesTheTargetFolder()
+    {
+        var client = new ActionSettingsClient(m_host.ChannelFactory, m_id, WcfAPI.Timeouts);
+        var action = new PluginActionWcf("Copy to folder", "copy", null);
+
+        Assert.True((await client.UpdateSettingsAsync(action, new(), "TargetFolder", m_host.Root)).PluginResult);
+        SettingItem folder = (await client.GetSettingsAsync(action, new())).PluginResult.ElementsGroups.ToModel().Single().Elements.OfType<SettingItem>().Single();
+        Assert.Equal(m_host.Root, folder.GetValue());
+
+        Assert.False((await client.ValidateSettingsAsync(action, new() { ["TargetFolder"] = m_host.Root })).PluginResult.ToModel().HasErrors);
+        Assert.Contains("TargetFolder", (await client.ValidateSettingsAsync(action, new() { ["TargetFolder"] = "" })).PluginResult.ToModel().Errors.Keys);
+    }
+
+    [Fact]
+    public void EditingAndOpenWithClientsRunATaskPerFile()
+    {
+        string file = Path.Combine(m_host.Root, "photo.jpg");
+        File.WriteAllText(file, "image");
+        var editing = new EditingClient(m_host.ChannelFactory, m_id, WcfAPI.Timeouts);
+        var openWith = new OpenWithClient(m_host.ChannelFactory, m_id, WcfAPI.Timeouts);
+        var action = new PluginActionWcf("Open", "open", null);
+
+        FileHandlingPluginTaskWcf editTask = Assert.Single(editing.GetTasks(action, new List<string> { file }).PluginResult);
+        Assert.Equal("image", File.ReadAllText(editing.StartEditTask(editTask).PluginResult.EditedFile));
+        FileHandlingPluginTaskWcf openTask = Assert.Single(openWith.GetTasks(action, new List<string> { file }).PluginResult);
+        Assert.Equal(file, openWith.StartOpenWithTask(openTask).PluginResult.OpenedFile);
+        File.Delete(file);
+        Assert.False(openWith.StartOpenWithTask(openTask).IsSuccess);
+    }
+
+    [Fact]
+    public async Task VariantProcessingClientGivesTheActionsSettingsXmlAndVisibility()
+    {
+        var client = new VariantProcessingClient(m_host.ChannelFactory, m_id, WcfAPI.Timeouts);
+        var action = new PluginActionWcf("Copy to folder", "copy", null);
+
+        Assert.Contains("action=\"copy\"", (await client.GetProcessingSettingsXmlForAction(action)).PluginResult);
+        Assert.Equal(ProcessingSettingsVisibility.ShowAll, (await client.GetProcessingSettingsVisibilityForAction(action)).PluginResult.ToModel());
     }
 
     private static async Task<Dictionary<string, SettingItem>> ReadItems(ISettingsAgent argAgent)
