@@ -6,10 +6,12 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
 using System.ServiceModel.Description;
 using System.Threading;
+using System.Threading.Tasks;
 using GARTARO.C1.Plugins.Common.ProcessManagement;
 using GARTARO.C1.Plugins.Common.Wcf;
 using GARTARO.C1.Plugins.Common.Wcf.FileHandling;
@@ -58,18 +60,31 @@ namespace GARTARO.C1.PluginHostStub
             var binding = new NetTcpBinding(SecurityMode.None);
             BindingHelper.SetBindingOptions(binding, TimeSpan.FromMinutes(10));
 
+            // Mono's net.tcp listener drops a connection that comes in while it still closes the
+            // previous one, and that call hangs until its timeout. So the stand-in takes the
+            // plugin's port itself and relays each connection to the ServiceHost on a second port.
+            IPAddress loopback = IPAddress.Parse(WcfAPI.LOCALHOST_IP);
+            var relay = new TcpListener(loopback, port);
+            var hostPortFinder = new TcpListener(loopback, 0);
+            hostPortFinder.Start();
+            int hostPort = ((IPEndPoint)hostPortFinder.LocalEndpoint).Port;
+            hostPortFinder.Stop();
+
             string baseAddress = $"net.tcp://{WcfAPI.LOCALHOST_IP}:{port}/IxdeVik/Plugins/{pluginId}/";
+            var listenUri = new Uri($"net.tcp://{WcfAPI.LOCALHOST_IP}:{hostPort}/IxdeVik/Plugins/{pluginId}/");
             var host = new ServiceHost(new PluginHostService(pluginId));
             foreach (Type contract in s_contracts)
             {
                 // Mono binds a port once per listen address, so all endpoints share one listenUri.
-                ServiceEndpoint endpoint = host.AddServiceEndpoint(contract, binding, new Uri(baseAddress + contract.FullName), new Uri(baseAddress));
+                ServiceEndpoint endpoint = host.AddServiceEndpoint(contract, binding, new Uri(baseAddress + contract.FullName), listenUri);
                 ServiceKnownTypesBehavior.Apply(endpoint);
             }
 
             try
             {
+                relay.Start();
                 host.Open();
+                new Thread(() => { while (true) { Relay(relay.AcceptTcpClient(), loopback, hostPort); } }) { IsBackground = true }.Start();
             }
             catch (Exception e)
             {
@@ -98,6 +113,31 @@ namespace GARTARO.C1.PluginHostStub
         {
             Console.Out.WriteLine(argLine);
             Console.Out.Flush();
+        }
+
+        /// <summary>
+        /// Relays one connection to the ServiceHost's port, byte for byte both ways. When the
+        /// ServiceHost ends its side, the client's side is closed about 100 ms later, so the
+        /// library's next call comes in once the ServiceHost is done with this one.
+        /// </summary>
+        private static async void Relay(TcpClient argClient, IPAddress argAddress, int argHostPort)
+        {
+            using (argClient)
+            using (var service = new TcpClient())
+            {
+                try
+                {
+                    await service.ConnectAsync(argAddress, argHostPort);
+                    NetworkStream clientStream = argClient.GetStream(), serviceStream = service.GetStream();
+                    _ = clientStream.CopyToAsync(serviceStream).ContinueWith(t => service.Client.Shutdown(SocketShutdown.Send));
+                    await serviceStream.CopyToAsync(clientStream);
+                    await Task.Delay(100);
+                }
+                catch (Exception e) when (e is IOException || e is SocketException || e is ObjectDisposedException)
+                {
+                    // The connection broke off; closing both sides is all there is to do.
+                }
+            }
         }
 
         private static bool IsPortInUse(Exception argException)
