@@ -17,7 +17,8 @@ public class PluginServiceTests
     [Fact]
     public async Task StartGivesTheHostCapabilitiesAndAnAgentForEach()
     {
-        (IPluginService service, _) = m_host.CreateService(TestHost.NewId());
+        string id = TestHost.NewId();
+        (IPluginService service, _) = m_host.CreateService(id);
 
         Assert.True(await service.TryStart());
         Assert.Equal(TestHost.AgentTypes.Keys.Order(), service.Capabilities.Values.Order());
@@ -30,20 +31,27 @@ public class PluginServiceTests
 
         Assert.True(await service.TryStop());
         Assert.False(service.HasInterface<ISettingsAgent>());
+        Assert.Empty(TestHost.HostProcessIds(id));
     }
 
     [Fact]
-    public async Task MissingEntryPointFailsWithItsText()
+    public async Task MissingEntryPointFailsWithItsTextAndLeavesNoHostToDie()
     {
         var log = new StringWriter();
         var listener = new TextWriterTraceListener(log);
         Trace.Listeners.Add(listener);
         try
         {
-            (IPluginService service, _) = m_host.CreateService(TestHost.NewId(), argWithEntryPoint: false);
+            string id = TestHost.NewId();
+            (IPluginService service, _) = m_host.CreateService(id, argWithEntryPoint: false);
+            int deaths = 0;
+            service.PluginServiceDied += (s, e) => Interlocked.Increment(ref deaths);
 
             Assert.False(await service.TryStart());
+            Assert.Empty(TestHost.HostProcessIds(id));
             Assert.Contains(I18N.PLUGIN_INITIALIZATION_FAILED_MISSING_ENTRYPOINT, log.ToString());
+            await Task.Delay(500);
+            Assert.Equal(0, deaths);
         }
         finally
         {

@@ -73,13 +73,26 @@ internal class TestHost : IPluginTaskResultFactory, IActivityManager
     /// </summary>
     public static void KillHost(string argId)
     {
+        foreach (int pid in HostProcessIds(argId))
+        {
+            Process.GetProcessById(pid).Kill();
+        }
+    }
+
+    /// <summary>
+    /// The running processes whose command line names the plugin id.
+    /// </summary>
+    public static List<int> HostProcessIds(string argId)
+    {
+        var pids = new List<int>();
         foreach (string dir in Directory.GetDirectories("/proc"))
         {
             if (int.TryParse(Path.GetFileName(dir), out int pid) && File.Exists(Path.Combine(dir, "cmdline")) && File.ReadAllText(Path.Combine(dir, "cmdline")).Contains(argId))
             {
-                Process.GetProcessById(pid).Kill();
+                pids.Add(pid);
             }
         }
+        return pids;
     }
 
     public IPluginResult GetFailed<T>(WcfResult<T> argResult) => new Result("failed " + argResult.ErrorMessage);

@@ -22,7 +22,13 @@ namespace GARTARO.C1.Plugins.Common.ExternalProcess
         private readonly Action<string> m_errorLog;
 
         /// <summary>
-        /// Raised when the process ends.
+        /// Set once the process's WCF host runs.
+        /// </summary>
+        private volatile bool m_started;
+
+        /// <summary>
+        /// Raised when the process ends after its WCF host started (TryStart returned true). An exit
+        /// before that is reported by TryStart's false and the text of the failure.
         /// </summary>
         public event EventHandler Exited;
 
@@ -40,7 +46,12 @@ namespace GARTARO.C1.Plugins.Common.ExternalProcess
                 },
                 EnableRaisingEvents = true,
             };
-            m_process.Exited += (s, e) => Exited?.Invoke(this, EventArgs.Empty);
+            m_process.Exited += (s, e) => {
+                if (m_started)
+                {
+                    Exited?.Invoke(this, EventArgs.Empty);
+                }
+            };
             m_process.ErrorDataReceived += (s, e) => {
                 if (e.Data != null)
                 {
@@ -53,7 +64,7 @@ namespace GARTARO.C1.Plugins.Common.ExternalProcess
         /// Starts the process and waits for its WCF host.
         /// </summary>
         /// <returns>True and the line the host writes after WcfHostStarted, or false and the text
-        /// of the failure.</returns>
+        /// of the failure, once the process has been ended.</returns>
         public (bool, string) TryStart()
         {
             try
@@ -82,6 +93,7 @@ namespace GARTARO.C1.Plugins.Common.ExternalProcess
                 switch (message)
                 {
                     case PluginHostMessages.WcfHostStarted:
+                        m_started = true;
                         string capabilities = m_process.StandardOutput.ReadLine() ?? "";
                         // Later output is read and dropped, so a full pipe never blocks the host.
                         _ = m_process.StandardOutput.ReadToEndAsync();
@@ -102,6 +114,7 @@ namespace GARTARO.C1.Plugins.Common.ExternalProcess
         {
             string text = PluginHostMessagesConverter.GetMessage(argMessage);
             m_errorLog($"{argMessage}: {text}");
+            Stop();
             return (false, text);
         }
 
