@@ -55,8 +55,8 @@ namespace GARTARO.C1.Plugins.Agent {
                 if (m_process == null) {
                     return false;
                 }
-                // The exit handler is attached before the process starts, so an exit during
-                // startup is still reported.
+                // The exit handler is attached before the process starts; the wrapper raises
+                // Exited only after a good start, so a failed start is reported by TryStart alone.
                 m_process.Exited += OnProcessUnexpectlyExited;
                 (bool lResult, string lResultMessage) = m_process.TryStart();
                 if (!lResult) {
