@@ -24,8 +24,8 @@ namespace GARTARO.C1.Plugins.ProgressHandling
                 Log.LogLine(Log.TraceLevel.ERROR, Log.TraceTag.PLUGIN_HANDLING, $"Plugin is reporting progress for a task with Id: {argTask.Id} but the corresponding activity cannot be found." +
                                                                                $" Informing the plugin that the activity has been cancelled");
 
-                // Legal return value - it's fine the activity has already been cancelled
-                return true;
+                // Returning false tells the plugin that the task was cancelled, so it stops working on it
+                return false;
             }
 
             // Update activity to match progress reported

@@ -73,11 +73,11 @@ public class PluginCallTests : IAsyncLifetime
             return client.StartPublishTask(t);
         }).ToList();
 
-        Assert.True(results[0].IsSuccess && results[1].IsSuccess && results[3].IsSuccess);
+        Assert.True(results[0].IsSuccess && results[1].IsSuccess);
         Assert.Equal(Path.Combine(target, "a.txt"), Assert.Single(results[0].PluginResult.PublishedFiles));
         Assert.Equal(new[] { (0, 1), (1, 1) }, activities[1].Progress);
-        Assert.True(results[2].IsCancelled);
-        Assert.Equal(new[] { "a.txt", "b.txt", "unwatched.txt" }, Directory.GetFiles(target).Select(Path.GetFileName).Order());
+        Assert.True(results[2].IsCancelled && results[3].IsCancelled);
+        Assert.Equal(new[] { "a.txt", "b.txt" }, Directory.GetFiles(target).Select(Path.GetFileName).Order());
     }
 
     [Fact]
