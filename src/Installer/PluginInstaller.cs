@@ -55,7 +55,10 @@ internal class PluginInstaller : IPluginInstaller
         // A failed extraction gives null, which the manager reports as an invalid installer.
         string extractionTargetFolder = Extract(argPathToZipFile);
         if (extractionTargetFolder is null) return null;
-        return m_discoveryService.GetPathMetaData(extractionTargetFolder)?.MetaData;
+        PluginMetaData metaData = m_discoveryService.GetPathMetaData(extractionTargetFolder)?.MetaData;
+        // Only the metadata is needed, so the extracted copy is removed again.
+        m_fileService.DeleteDirectory(extractionTargetFolder);
+        return metaData;
     }
 
     [CanBeNull]
@@ -88,6 +91,7 @@ internal class PluginInstaller : IPluginInstaller
 
         if (pathMetaData?.MetaData == null)
         {
+            m_fileService.DeleteDirectory(extractionTargetFolder);
             return InstallResult.Failure(InstallerErrorType.InvalidPluginInstaller);
         }
 
@@ -103,6 +107,7 @@ internal class PluginInstaller : IPluginInstaller
             catch (Exception ex)
             {
                 Log("Unable to create plugin root directory: " + RootFolder + ". Exception: " + ex.Message);
+                m_fileService.DeleteDirectory(extractionTargetFolder);
                 return InstallResult.Failure(InstallerErrorType.CannotMoveToTargetDir, RootFolder);
             }
         }
@@ -113,6 +118,7 @@ internal class PluginInstaller : IPluginInstaller
         // A non-null DirectoryInfo means the folder is already there, and it is never overwritten.
         if (m_fileService.GetDirectoryInfo(targetFolder) != null)
         {
+            m_fileService.DeleteDirectory(extractionTargetFolder);
             return InstallResult.Failure(InstallerErrorType.TargetDirectoryNonEmpty, targetFolder);
         }
 
@@ -121,6 +127,7 @@ internal class PluginInstaller : IPluginInstaller
         Result moveToTargetResult = m_fileService.MoveDirectory(extractionTargetFolder, targetFolder);
         if (!moveToTargetResult.Success)
         {
+            m_fileService.DeleteDirectory(extractionTargetFolder);
             return InstallResult.Failure(InstallerErrorType.CannotMoveToTargetDir, targetFolder);
         }
         // The relative path ".\\<id>" matches what Uninstall strips with TrimStart. Both must keep
