@@ -45,9 +45,10 @@ internal static class PluginProcessFactory
 				Log.LogLine(Log.TraceLevel.Error, Log.TraceTag.Plugins, $"Plugin wrapper: {argPluginPath} - {text}");
 			});
 		}
-		catch
+		catch (Exception ex)
 		{
-			// Any failure while preparing the process also yields null, with nothing logged.
+			// Any failure while preparing the process also yields null, with its cause logged.
+			Log.LogException(Log.TraceLevel.Error, Log.TraceTag.Plugins, ex, "Plugin could not be initialised.");
 			return null;
 		}
 	}
