@@ -1,5 +1,10 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Security;
 using GARTARO.C1.Framework.Extensions;
+using GARTARO.C1.Plugins.Common;
+using GARTARO.C1.Plugins.Common.Wcf.Settings;
+using GARTARO.C1.Plugins.Common.Wcf.Settings.Groups;
 using GARTARO.ResharperAnnotations;
 
 namespace GARTARO.C1.Plugins.Settings;
@@ -9,7 +14,7 @@ namespace GARTARO.C1.Plugins.Settings;
 /// </summary>
 public static class SettingsExtensions
 {
-	public static PluginSettings ToModel([NotNull] this GARTARO.C1.Plugins.Common.Wcf.Settings.SettingsWcf argSettings)
+	public static PluginSettings ToModel([NotNull] this SettingsWcf argSettings)
 	{
 		// Null groups from the add-on are dropped rather than converted.
 		return new PluginSettings(from g in argSettings.ElementsGroups
@@ -17,173 +22,169 @@ public static class SettingsExtensions
 			select g.ToModel());
 	}
 
-	public static System.Collections.Generic.IEnumerable<SettingElementsGroup> ToModel([NotNull] this System.Collections.Generic.IEnumerable<GARTARO.C1.Plugins.Common.Wcf.Settings.ElementsGroupWcf> argGroups)
+	public static IEnumerable<SettingElementsGroup> ToModel([NotNull] this IEnumerable<ElementsGroupWcf> argGroups)
 	{
 		return from g in argGroups
 			where g != null
 			select g.ToModel();
 	}
 
-	public static SettingElementsGroup ToModel([NotNull] this GARTARO.C1.Plugins.Common.Wcf.Settings.ElementsGroupWcf argGroup)
+	public static SettingElementsGroup ToModel([NotNull] this ElementsGroupWcf argGroup)
 	{
 		// Elements are converted lazily; the group constructor enumerates them when it copies them
 		// into a list.
-		return new SettingElementsGroup(argGroup.Description.ToModel(), argGroup.Elements.Select((GARTARO.C1.Plugins.Common.Wcf.Settings.ElementWcf e) => e.ToModel()));
+		return new SettingElementsGroup(argGroup.Description.ToModel(), argGroup.Elements.Select(e => e.ToModel()));
 	}
 
 	[NotNull]
-	public static ItemDescription ToModel([NotNull] this GARTARO.C1.Plugins.Common.Wcf.Settings.ItemDescriptionWcf argDescription)
+	public static ItemDescription ToModel([NotNull] this ItemDescriptionWcf argDescription)
 	{
 		return new ItemDescription(argDescription.Id, argDescription.Title, argDescription.InfoText);
 	}
 
 	[NotNull]
-	public static FileItemProperties ToModel([NotNull] this GARTARO.C1.Plugins.Common.Wcf.Settings.FileItemPropertiesWcf argProperties)
+	public static FileItemProperties ToModel([NotNull] this FileItemPropertiesWcf argProperties)
 	{
 		return new FileItemProperties(argProperties.IsFolderSelector, argProperties.AllowsMultipleSelections, argProperties.AllowedFileTypes.ToList(), argProperties.InitialDirectory, argProperties.Placeholder);
 	}
 
-	public static SettingElement ToModel([NotNull] this GARTARO.C1.Plugins.Common.Wcf.Settings.ElementWcf argElement)
+	public static SettingElement ToModel([NotNull] this ElementWcf argElement)
 	{
 		// Only plain items and item groups are supported; any other element type throws.
-		if (argElement is GARTARO.C1.Plugins.Common.Wcf.Settings.ItemWcf argItem)
+		if (argElement is ItemWcf item)
 		{
-			return argItem.ToModel();
+			return item.ToModel();
 		}
-		if (argElement is GARTARO.C1.Plugins.Common.Wcf.Settings.Groups.ItemsGroupWcf argGroup)
+		if (argElement is ItemsGroupWcf group)
 		{
-			return argGroup.ToModel();
+			return group.ToModel();
 		}
-		throw new System.NotSupportedException();
+		throw new NotSupportedException();
 	}
 
-	public static SettingItem ToModel([NotNull] this GARTARO.C1.Plugins.Common.Wcf.Settings.ItemWcf argItem)
+	public static SettingItem ToModel([NotNull] this ItemWcf argItem)
 	{
 		// Each concrete item type is tried in turn; an unknown type throws with the item's text.
-		if (argItem is GARTARO.C1.Plugins.Common.Wcf.Settings.BooleanItemWcf argItem2)
+		if (argItem is BooleanItemWcf booleanItem)
 		{
-			return argItem2.ToModel();
+			return booleanItem.ToModel();
 		}
-		if (argItem is GARTARO.C1.Plugins.Common.Wcf.Settings.TextItemWcf argItem3)
+		if (argItem is TextItemWcf textItem)
 		{
-			return argItem3.ToModel();
+			return textItem.ToModel();
 		}
-		if (argItem is GARTARO.C1.Plugins.Common.Wcf.Settings.ListItemWcf argItem4)
+		if (argItem is ListItemWcf listItem)
 		{
-			return argItem4.ToModel();
+			return listItem.ToModel();
 		}
-		if (argItem is GARTARO.C1.Plugins.Common.Wcf.Settings.MultipleListItemWcf argItem5)
+		if (argItem is MultipleListItemWcf multipleListItem)
 		{
-			return argItem5.ToModel();
+			return multipleListItem.ToModel();
 		}
-		if (argItem is GARTARO.C1.Plugins.Common.Wcf.Settings.PasswordItemWcf argItem6)
+		if (argItem is PasswordItemWcf passwordItem)
 		{
-			return argItem6.ToModel();
+			return passwordItem.ToModel();
 		}
-		if (argItem is GARTARO.C1.Plugins.Common.Wcf.Settings.ButtonItemWcf argItem7)
+		if (argItem is ButtonItemWcf buttonItem)
 		{
-			return argItem7.ToModel();
+			return buttonItem.ToModel();
 		}
-		if (argItem is GARTARO.C1.Plugins.Common.Wcf.Settings.LabelItemWcf argItem8)
+		if (argItem is LabelItemWcf labelItem)
 		{
-			return argItem8.ToModel();
+			return labelItem.ToModel();
 		}
-		if (argItem is GARTARO.C1.Plugins.Common.Wcf.Settings.FileItemWcf argItem9)
+		if (argItem is FileItemWcf fileItem)
 		{
-			return argItem9.ToModel();
+			return fileItem.ToModel();
 		}
-		throw new System.NotSupportedException(argItem.ToString());
+		throw new NotSupportedException(argItem.ToString());
 	}
 
-	public static SettingItemsGroup ToModel([NotNull] this GARTARO.C1.Plugins.Common.Wcf.Settings.Groups.ItemsGroupWcf argGroup)
+	public static SettingItemsGroup ToModel([NotNull] this ItemsGroupWcf argGroup)
 	{
-		return new SettingItemsGroup(argGroup.Description.ToModel(), argGroup.Items.Select((GARTARO.C1.Plugins.Common.Wcf.Settings.ItemWcf i) => i.ToModel()));
+		return new SettingItemsGroup(argGroup.Description.ToModel(), argGroup.Items.Select(i => i.ToModel()));
 	}
 
-	public static BooleanSetting ToModel([NotNull] this GARTARO.C1.Plugins.Common.Wcf.Settings.BooleanItemWcf argItem)
+	public static BooleanSetting ToModel([NotNull] this BooleanItemWcf argItem)
 	{
 		return new BooleanSetting(argItem.Description.ToModel(), argItem.Value);
 	}
 
-	public static TextFieldSetting ToModel([NotNull] this GARTARO.C1.Plugins.Common.Wcf.Settings.TextItemWcf argItem)
+	public static TextFieldSetting ToModel([NotNull] this TextItemWcf argItem)
 	{
 		return new TextFieldSetting(argItem.Description.ToModel(), argItem.Value);
 	}
 
-	public static LabelSetting ToModel([NotNull] this GARTARO.C1.Plugins.Common.Wcf.Settings.LabelItemWcf argItem)
+	public static LabelSetting ToModel([NotNull] this LabelItemWcf argItem)
 	{
 		return new LabelSetting(argItem.Description.ToModel(), argItem.Value);
 	}
 
-	public static PasswordSetting ToModel([NotNull] this GARTARO.C1.Plugins.Common.Wcf.Settings.PasswordItemWcf argItem)
+	public static PasswordSetting ToModel([NotNull] this PasswordItemWcf argItem)
 	{
 		// The password arrives encrypted and is kept decrypted only inside a SecureString in the
 		// model.
-		System.Security.SecureString argDecrypted = GARTARO.C1.Plugins.Common.PasswordEncryptionHelper.Decrypt(argItem.PasswordValue).ToSecureString();
-		return new PasswordSetting(argItem.Description.ToModel(), argDecrypted);
+		SecureString decryptedPassword = PasswordEncryptionHelper.Decrypt(argItem.PasswordValue).ToSecureString();
+		return new PasswordSetting(argItem.Description.ToModel(), decryptedPassword);
 	}
 
-	public static ButtonSetting ToModel([NotNull] this GARTARO.C1.Plugins.Common.Wcf.Settings.ButtonItemWcf argItem)
+	public static ButtonSetting ToModel([NotNull] this ButtonItemWcf argItem)
 	{
 		return new ButtonSetting(argItem.Description.ToModel());
 	}
 
-	public static FileSetting ToModel([NotNull] this GARTARO.C1.Plugins.Common.Wcf.Settings.FileItemWcf argItem)
+	public static FileSetting ToModel([NotNull] this FileItemWcf argItem)
 	{
 		return new FileSetting(argItem.Description.ToModel(), argItem.Properties.ToModel());
 	}
 
-	public static ListSingleSelectionSetting ToModel([NotNull] this GARTARO.C1.Plugins.Common.Wcf.Settings.ListItemWcf argItem)
+	public static ListSingleSelectionSetting ToModel([NotNull] this ListItemWcf argItem)
 	{
-		ItemDescription argDescription = argItem.Description.ToModel();
+		ItemDescription description = argItem.Description.ToModel();
 		// Single-selection lists may hold separators as well as options.
-		System.Collections.Generic.IEnumerable<SettingsListEntry> argOptions = from i in argItem.Items
+		IEnumerable<SettingsListEntry> options = from i in argItem.Items
 			select i.ToModel();
-		GARTARO.C1.Plugins.Common.Wcf.Settings.ListOptionWcf selectedItem = argItem.SelectedItem;
 		// A missing selection stays null instead of defaulting to the first option.
-		return new ListSingleSelectionSetting(argDescription, argOptions, (selectedItem != null) ? selectedItem.ToModel() : null);
+		return new ListSingleSelectionSetting(description, options, argItem.SelectedItem?.ToModel());
 	}
 
-	public static ListMultiSelectionSetting ToModel([NotNull] this GARTARO.C1.Plugins.Common.Wcf.Settings.MultipleListItemWcf argItem)
+	public static ListMultiSelectionSetting ToModel([NotNull] this MultipleListItemWcf argItem)
 	{
-		ItemDescription argDescription = argItem.Description.ToModel();
-		System.Collections.Generic.IEnumerable<SettingsListOption> argOptions = from i in argItem.Items
+		ItemDescription description = argItem.Description.ToModel();
+		IEnumerable<SettingsListOption> options = from i in argItem.Items
 			select i.ToModel();
-		System.Collections.Generic.IList<GARTARO.C1.Plugins.Common.Wcf.Settings.ListOptionWcf> selectedItems = argItem.SelectedItems;
 		// A null selection list stays null instead of becoming empty.
-		return new ListMultiSelectionSetting(argDescription, argOptions, (selectedItems != null) ? selectedItems.Select((GARTARO.C1.Plugins.Common.Wcf.Settings.ListOptionWcf i) => i.ToModel()) : null, argItem.HasSerachField);
+		return new ListMultiSelectionSetting(description, options, argItem.SelectedItems?.Select(i => i.ToModel()), argItem.HasSerachField);
 	}
 
-	public static SettingsListOption ToModel([NotNull] this GARTARO.C1.Plugins.Common.Wcf.Settings.ListOptionWcf argOption)
+	public static SettingsListOption ToModel([NotNull] this ListOptionWcf argOption)
 	{
-		string id = argOption.Id;
-		byte[] image = argOption.Image;
 		// An option without image bytes gets no image.
-		return new SettingsListOption(id, (image != null) ? image.ToBitmapImage() : null, argOption.Title);
+		return new SettingsListOption(argOption.Id, argOption.Image?.ToBitmapImage(), argOption.Title);
 	}
 
-	public static SettingsListSeparator ToModel([NotNull] this GARTARO.C1.Plugins.Common.Wcf.Settings.SeparatorWcf argSeparator)
+	public static SettingsListSeparator ToModel([NotNull] this SeparatorWcf argSeparator)
 	{
 		return new SettingsListSeparator();
 	}
 
-	public static SettingsListEntry ToModel([NotNull] this GARTARO.C1.Plugins.Common.Wcf.Settings.ListEntryWcf argEntry)
+	public static SettingsListEntry ToModel([NotNull] this ListEntryWcf argEntry)
 	{
-		if (argEntry is GARTARO.C1.Plugins.Common.Wcf.Settings.ListOptionWcf argOption)
+		if (argEntry is ListOptionWcf option)
 		{
-			return argOption.ToModel();
+			return option.ToModel();
 		}
-		if (argEntry is GARTARO.C1.Plugins.Common.Wcf.Settings.SeparatorWcf argSeparator)
+		if (argEntry is SeparatorWcf separator)
 		{
-			return argSeparator.ToModel();
+			return separator.ToModel();
 		}
-		throw new System.NotSupportedException(argEntry.ToString());
+		throw new NotSupportedException(argEntry.ToString());
 	}
 
 	/// <summary>
 	/// Relies on a conversion from PluginSettingsEvent to the WCF event type.
 	/// </summary>
-	public static GARTARO.C1.Plugins.Common.Wcf.Settings.SettingsEventWcf ToWcf(this PluginSettingsEvent argEvent)
+	public static SettingsEventWcf ToWcf(this PluginSettingsEvent argEvent)
 	{
 		return argEvent;
 	}
