@@ -35,7 +35,7 @@ public class BooleanSetting : SettingItem
 
 	public override ItemWcf ToWcf()
 	{
-		return new BooleanItemWcf(base.Description.ToWcf(), IsSelected);
+		return new BooleanItemWcf(Description.ToWcf(), IsSelected);
 	}
 
 	public override void RestorePreviousValue()

@@ -15,7 +15,7 @@ public class ButtonSetting : SettingItem
 
 	public override ItemWcf ToWcf()
 	{
-		return new ButtonItemWcf(base.Description.ToWcf());
+		return new ButtonItemWcf(Description.ToWcf());
 	}
 
 	public override void RestorePreviousValue()

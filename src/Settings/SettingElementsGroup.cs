@@ -15,22 +15,7 @@ public class SettingElementsGroup : SettingBase
 	public SettingElementsGroup([NotNull] ItemDescription argDescription, IEnumerable<SettingElement> argElements)
 		: base(argDescription)
 	{
-		List<SettingElement> elements;
-		if (argElements == null)
-		{
-			elements = null;
-		}
-		else
-		{
-			List<SettingElement> list = argElements.ToList();
-			elements = list;
-		}
-		List<SettingElement> list2 = elements;
 		// A null element sequence gives an empty list, so Elements is never null.
-		if (list2 == null)
-		{
-			list2 = new List<SettingElement>();
-		}
-		Elements = list2;
+		Elements = argElements?.ToList() ?? new List<SettingElement>();
 	}
 }
