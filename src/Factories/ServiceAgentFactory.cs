@@ -43,63 +43,62 @@ public class ServiceAgentFactory
 	[ItemNotNull]
 	internal IEnumerable<object> CreateServiceAgents([NotNull] CapabilitiesList argCapabilities, PluginId argPluginId)
 	{
-		List<object> list = new List<object>();
+		List<object> agents = new List<object>();
 		// Capabilities with no mapped type are skipped, so the result may have fewer agents than
 		// capabilities, or none.
-		foreach (PluginCapability value in argCapabilities.Values)
+		foreach (PluginCapability capability in argCapabilities.Values)
 		{
-			if (!m_serviceTypes.TryGetValue(value, out var value2))
+			if (!m_serviceTypes.TryGetValue(capability, out Type agentType))
 			{
 				continue;
 			}
 			// The capability picks which constructor signature is used; a mapped capability not
 			// listed here produces no agent.
-			switch (value)
+			switch (capability)
 			{
 			case PluginCapability.Edit:
 			case PluginCapability.Publish:
 			case PluginCapability.OpenWith:
 			case PluginCapability.ICC:
-				TryAddAgentWithLongRunningTasksFunctionality(list, value2, argPluginId);
+				TryAddAgentWithLongRunningTasksFunctionality(agents, agentType, argPluginId);
 				break;
 			case PluginCapability.Settings:
 			case PluginCapability.VariantProcessing:
 			case PluginCapability.ActionSettings:
-				TryAddAgentWithoutLongRunningTasksFunctionality(list, value2, argPluginId);
+				TryAddAgentWithoutLongRunningTasksFunctionality(agents, agentType, argPluginId);
 				break;
 			}
 		}
-		return list;
+		return agents;
 	}
 
 	private void TryAddAgentWithLongRunningTasksFunctionality(List<object> agents, Type argAgentType, PluginId argPluginId)
 	{
 		// The agent type needs a public constructor taking (task result factory, channel factory,
 		// id, started action, finished action) in this order.
-		TryAddAgent(agents, argAgentType, argPluginId, (Type t, PluginId g) => Activator.CreateInstance(t, m_pluginTaskResultFactory, m_channelFactory, g, m_taskStartedAction, m_taskFinishedAction));
+		TryAddAgent(agents, argAgentType, argPluginId, (type, id) => Activator.CreateInstance(type, m_pluginTaskResultFactory, m_channelFactory, id, m_taskStartedAction, m_taskFinishedAction));
 	}
 
 	private void TryAddAgentWithoutLongRunningTasksFunctionality(List<object> agents, Type argAgentType, PluginId argPluginId)
 	{
 		// The agent type needs a public constructor taking (result factory, channel factory, id)
 		// in this order.
-		TryAddAgent(agents, argAgentType, argPluginId, (Type t, PluginId g) => Activator.CreateInstance(t, m_pluginResultFactory, m_channelFactory, g));
+		TryAddAgent(agents, argAgentType, argPluginId, (type, id) => Activator.CreateInstance(type, m_pluginResultFactory, m_channelFactory, id));
 	}
 
 	/// <summary>
 	/// A failed agent creation is logged and skipped, so one bad agent type does not stop the
 	/// others.
 	/// </summary>
-	private void TryAddAgent([NotNull] List<object> ret, Type argType, PluginId argId, [NotNull] Func<Type, PluginId, object> CreateAgentFunc)
+	private void TryAddAgent([NotNull] List<object> agents, Type argType, PluginId argId, [NotNull] Func<Type, PluginId, object> argCreateAgentFunc)
 	{
 		try
 		{
-			object item = CreateAgentFunc(argType, argId);
-			ret.Add(item);
+			agents.Add(argCreateAgentFunc(argType, argId));
 		}
-		catch (Exception argException)
+		catch (Exception ex)
 		{
-			Log.LogException(Log.TraceLevel.Error, Log.TraceTag.Plugins, argException, $"Exception when creating an agent {argType} {argId}");
+			Log.LogException(Log.TraceLevel.Error, Log.TraceTag.Plugins, ex, $"Exception when creating an agent {argType} {argId}");
 		}
 	}
 }
