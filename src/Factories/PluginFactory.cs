@@ -1,4 +1,5 @@
 using System.Windows.Media;
+using System.Windows.Media.Imaging;
 using GARTARO.C1.Plugins.Agent;
 using GARTARO.C1.Plugins.Common;
 using GARTARO.ResharperAnnotations;
@@ -34,9 +35,9 @@ public class PluginFactory : IPluginFactory
 	{
 		// The icon is looked up as "icon.png" directly inside the add-on's own folder under the
 		// root.
-		string argImagePath = System.IO.Path.Combine(RootPath, argRelativePath, "icon.png");
+		string imagePath = Path.Combine(RootPath, argRelativePath, "icon.png");
 		// Every add-on made by this factory gets the same built-in flag given at construction.
-		return new Plugin(argRelativePath, argMetaData, GetImage(argImagePath), m_pluginServicesFactory.CreatePluginService(argMetaData.Id, argRelativePath, new EntryPoint(argMetaData.EntryPoint)), m_builtinPlugins);
+		return new Plugin(argRelativePath, argMetaData, GetImage(imagePath), m_pluginServicesFactory.CreatePluginService(argMetaData.Id, argRelativePath, new EntryPoint(argMetaData.EntryPoint)), m_builtinPlugins);
 	}
 
 	[NotNull]
@@ -44,16 +45,16 @@ public class PluginFactory : IPluginFactory
 	{
 		// An add-on without an icon file falls back to the shared default image instead of
 		// failing.
-		if (!System.IO.File.Exists(argImagePath))
+		if (!File.Exists(argImagePath))
 		{
 			return m_defaultImage;
 		}
-		System.Windows.Media.Imaging.BitmapImage bitmapImage = new System.Windows.Media.Imaging.BitmapImage();
+		BitmapImage bitmapImage = new BitmapImage();
 		bitmapImage.BeginInit();
 		// OnLoad reads the file fully during EndInit, so the icon file is not kept open and can be
 		// replaced or deleted later.
-		bitmapImage.CacheOption = System.Windows.Media.Imaging.BitmapCacheOption.OnLoad;
-		bitmapImage.UriSource = new System.Uri(argImagePath);
+		bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
+		bitmapImage.UriSource = new Uri(argImagePath);
 		bitmapImage.EndInit();
 		// Freezing makes the bitmap read-only so it can be used from threads other than the one
 		// that created it.

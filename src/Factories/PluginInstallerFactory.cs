@@ -12,7 +12,7 @@ namespace GARTARO.C1.Plugins.Factories;
 /// </summary>
 public static class PluginInstallerFactory
 {
-	private static IPluginInstaller? s_pluginInstaller = null;
+	private static IPluginInstaller s_pluginInstaller;
 
 	public static IPluginInstaller GetInstaller(IPluginFactory argPluginFactory, ITemporaryFileManager argTemporaryFileManager)
 	{
