@@ -33,8 +33,7 @@ namespace GARTARO.C1.Plugins
             // factory reports progress to the same object.
             var instanceContext = new InstanceContext(m_progressHandler);
             var factory = new DuplexChannelFactory<T>(instanceContext, binding, endpoint);
-            var result = factory.CreateChannel();
-            return result;
+            return factory.CreateChannel();
         }
     }
 }

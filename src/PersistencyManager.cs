@@ -55,8 +55,7 @@ namespace GARTARO.C1.Plugins
     {
       // ToList takes a snapshot so a later Save clearing the dictionary does not change what the
       // caller enumerates.
-      IEnumerable<SerializablePlugin> result = m_persistedPluginsDictionary.Select(d => d.Value).ToList();
-      return result;
+      return m_persistedPluginsDictionary.Select(d => d.Value).ToList();
     }
   }
 }

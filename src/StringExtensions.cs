@@ -20,8 +20,7 @@ namespace GARTARO.C1.Plugins
     public static EscapedPath EscapeSpaces([NotNull] this string argString)
     {
       // Quotes are added even when the string has no spaces, e.g. C:\a.exe becomes "C:\a.exe".
-      var result = new EscapedPath(argString);
-      return result;
+      return new EscapedPath(argString);
     }
   }
 }

@@ -11,16 +11,14 @@ namespace GARTARO.C1.PluginHostProcess
     {
       // The errors dictionary is passed through as is, so the model and the WCF object share the
       // same instance.
-      var result = new ValidationResultWcf(argPluginValidationResult.Errors);
-      return result;
+      return new ValidationResultWcf(argPluginValidationResult.Errors);
     }
 
     [NotNull]
     public static PluginValidationResult ToModel([NotNull] this ValidationResultWcf argValidationResultWcf)
     {
       // The model keeps the WCF object's errors dictionary rather than a copy.
-      var result = new PluginValidationResult(argValidationResultWcf.Errors);
-      return result;
+      return new PluginValidationResult(argValidationResultWcf.Errors);
     }
   }
 }
