@@ -333,10 +333,10 @@ public class PluginManager : IPluginManager
     /// <returns>We either return null if no file paths were selected or a dictionary with file type as a key and size as value of the dictionary.</returns>
     public static Dictionary<string, int> GetFileTypes(IEnumerable<string> argFilePaths) => argFilePaths?
         .GroupBy(Path.GetExtension)
-        .Select(selectedImage => {
+        .Select(filesOfType => {
             // Example: "a.jpg", "b.jpg", "c.tif" gives {".jpg": 2, ".tif": 1}. Files with no
             // extension group under "".
-            int selectedImageDistinctCount = selectedImage.Count();
-            return (selectedImage.Key, selectedImageDistinctCount);
-        }).ToDictionary(e => e.Key, e => e.selectedImageDistinctCount);
+            int fileCount = filesOfType.Count();
+            return (filesOfType.Key, fileCount);
+        }).ToDictionary(e => e.Key, e => e.fileCount);
 }

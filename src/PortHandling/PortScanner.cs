@@ -42,12 +42,12 @@ namespace GARTARO.C1.Plugins.PortHandling
                 {
                     // Port available if an exception is not thrown 
                     listener.Start();
-                    var result = (listener.LocalEndpoint as IPEndPoint)!.Port;
+                    var port = (listener.LocalEndpoint as IPEndPoint).Port;
 
                     // Stop() will release the TcpListener.LocalEndPoint and releases the port.
                     listener.Stop();
 
-                    return new Result(result, ScanStatus.Success);
+                    return new Result(port, ScanStatus.Success);
                 }
                 catch (SocketException ex)
                 {
