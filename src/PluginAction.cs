@@ -11,13 +11,13 @@ namespace GARTARO.C1.Plugins
     /// </summary>
     public class PluginAction
     {
-        public PluginAction(PluginId argPluginGuid,
+        public PluginAction(PluginId argPluginId,
                             [NotNull] string argDisplayName,
                             [CanBeNull] BitmapSource argImage,
                             [NotNull] string argId,
                             PluginCapability argCapability)
         {
-            PluginId = argPluginGuid;
+            PluginId = argPluginId;
             DisplayName = argDisplayName;
             Image = argImage;
             Id = argId;

@@ -6,11 +6,11 @@ namespace GARTARO.C1.Plugins
     public static class ProcessingSettingsVisibilityExtensions
     {
         [NotNull]
-        public static ProcessingSettingsVisibility ToModel([NotNull] this ProcessingSettingsVisibilityWcf argPluginAction)
+        public static ProcessingSettingsVisibility ToModel([NotNull] this ProcessingSettingsVisibilityWcf argVisibility)
         {
             // Only None maps to None; every other value, including ones added later, shows all
             // settings.
-            switch (argPluginAction)
+            switch (argVisibility)
             {
                 case ProcessingSettingsVisibilityWcf.None:
                     return ProcessingSettingsVisibility.None;

@@ -24,11 +24,11 @@ namespace GARTARO.C1.Plugins
       this.Id = argPlugin.MetaData.Id;
     }
 
-    public SerializablePlugin([NotNull] string argRelativePath, PluginId argGuid, bool argIsEnabled)
+    public SerializablePlugin([NotNull] string argRelativePath, PluginId argPluginId, bool argIsEnabled)
     {
       this.RelativePath = argRelativePath;
       this.IsEnabled = argIsEnabled;
-      this.Id = argGuid;
+      this.Id = argPluginId;
     }
 
     [NotNull]

@@ -57,7 +57,7 @@ namespace GARTARO.C1.Plugins.Agent {
                 }
                 // The exit handler is attached before the process starts; the wrapper raises
                 // Exited only after a good start, so a failed start is reported by TryStart alone.
-                m_process.Exited += OnProcessUnexpectlyExited;
+                m_process.Exited += OnProcessUnexpectedlyExited;
                 (bool lResult, string lResultMessage) = m_process.TryStart();
                 if (!lResult) {
                     return false;
@@ -110,12 +110,12 @@ namespace GARTARO.C1.Plugins.Agent {
                     return true;
                 }
 
-                m_process.Exited -= OnProcessUnexpectlyExited;
+                m_process.Exited -= OnProcessUnexpectedlyExited;
                 return m_process.Stop();
             });
         }
 
-        private void OnProcessUnexpectlyExited(object argSender, EventArgs argE) {
+        private void OnProcessUnexpectedlyExited(object argSender, EventArgs argE) {
             ExternalProcessWrapper lProcess = argSender as ExternalProcessWrapper;
 
             if (lProcess == null) {
@@ -123,7 +123,7 @@ namespace GARTARO.C1.Plugins.Agent {
             }
 
             // The handler detaches itself, so one process raises PluginServiceDied at most once.
-            lProcess.Exited -= OnProcessUnexpectlyExited;
+            lProcess.Exited -= OnProcessUnexpectedlyExited;
             PluginServiceDied?.Invoke(this, EventArgs.Empty);
         }
 

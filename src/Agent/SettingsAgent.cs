@@ -65,8 +65,8 @@ public class UpdateSettingsResult {
     /// <summary>
     /// A null message becomes an empty string, so ErrorMessageFromPlugin is never null.
     /// </summary>
-    public UpdateSettingsResult(SettingsReturnType argType, [CanBeNull] string argErrorFromplugin = "") {
+    public UpdateSettingsResult(SettingsReturnType argType, [CanBeNull] string argErrorFromPlugin = "") {
         Type = argType;
-        ErrorMessageFromPlugin = argErrorFromplugin ?? "";
+        ErrorMessageFromPlugin = argErrorFromPlugin ?? "";
     }
 }

@@ -46,13 +46,13 @@ public class PluginManagerWithLogging : IPluginManager
     /// <summary>
     /// Initializing the plugin manager will enable the plugins based on plugin meta data.
     /// </summary>
-    /// <param name="serializablePlugins">Meta data of plugins serialized from the user config file.</param>
+    /// <param name="argSerializablePlugins">Meta data of plugins serialized from the user config file.</param>
     /// <param name="argPlugins">Plugin instances based on available plugins on the need.</param>
     /// <returns>List of all plugins that are loaded to the memory and their configuration meta data.</returns>
     [NotNull]
-    public async Task<IEnumerable<Plugin>> Init([NotNull] IEnumerable<SerializablePlugin> serializablePlugins, [NotNull] IEnumerable<Plugin> argPlugins)
+    public async Task<IEnumerable<Plugin>> Init([NotNull] IEnumerable<SerializablePlugin> argSerializablePlugins, [NotNull] IEnumerable<Plugin> argPlugins)
     {
-        List<Plugin> result = (await m_pluginManager.Init(serializablePlugins, argPlugins)).ToList();
+        List<Plugin> result = (await m_pluginManager.Init(argSerializablePlugins, argPlugins)).ToList();
         // Example log line: "id1 Enabled, id2 Disabled". State is read after Init has awaited all
         // Enable tasks.
         LogMessage(string.Join(", ", result.Select(p => p.MetaData.Id + " " + p.Enabled).ToList()));
