@@ -121,7 +121,7 @@ namespace GARTARO.C1.Plugins
                                                      out PluginId argPluginId,
                                                      out PluginCapability argCapability,
                                                      out string argActionId,
-                                                     out System.Collections.Generic.IDictionary<string, object> argActionSettingsValues)
+                                                     out IDictionary<string, object> argActionSettingsValues)
         {
             // The capability alternatives come from the enum names, so adding a capability makes
             // it parseable without changing the pattern.

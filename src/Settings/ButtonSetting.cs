@@ -30,7 +30,7 @@ public class ButtonSetting : SettingItem
 	public override void SetValue(object argValue)
 	{
 		// A button has no value to set, so any attempt throws.
-		throw new System.InvalidOperationException();
+		throw new InvalidOperationException();
 	}
 
 	public void ButtonClick()

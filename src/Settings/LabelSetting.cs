@@ -32,6 +32,6 @@ public class LabelSetting : SettingItem
 
 	public override void SetValue(object argValue)
 	{
-		throw new System.InvalidOperationException();
+		throw new InvalidOperationException();
 	}
 }
